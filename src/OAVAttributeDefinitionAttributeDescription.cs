@@ -221,7 +221,7 @@ namespace Artech.TemplateEngine
 		this.Write(writer, attName);
 		this.Write(writer, "</Value></Property>\r\n");
 		this.Write(writer, "	<Property><Name>Title</Name><Value>");
-		this.Write(writer, oav.Description.Description);
+		this.Write(writer, System.Security.SecurityElement.Escape(oav.Description.Description));
 		this.Write(writer, "</Value></Property>\r\n");
 		this.Write(writer, "	<Property><Name>idBasedOn</Name><Value>Domain:");
 		this.Write(writer, dom.Name);

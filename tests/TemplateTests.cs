@@ -13,7 +13,7 @@ public class TemplateTests
 {
 	const string Name = "OAVAttributeDefinitionAttributeDescription";
 	const string InstanceXml = "<instance><definition attributesPrefix=\"Inv\">"
-		+ "<attribute><description name=\"Amount\" description=\"Invoice amount\" domain=\"Money\"/></attribute>"
+		+ "<attribute><description name=\"Amount\" description=\"Invoice &amp; amount\" domain=\"Money\"/></attribute>"
 		+ "<attribute><description name=\"Notes\" description=\"Free notes\" domain=\"Text\"/></attribute>"
 		+ "</definition></instance>";
 
@@ -48,7 +48,7 @@ public class TemplateTests
 	{
 		string xml = Render(1, new StringWriter());
 		Assert.StartsWith("<Object Type=\"Attribute\" Id=\"InvDefAmount\" name=\"InvDefAmount\" >", xml);
-		Assert.Contains("<Name>Title</Name><Value>Invoice amount</Value>", xml);
+		Assert.Contains("<Name>Title</Name><Value>Invoice &amp; amount</Value>", xml);
 		Assert.Contains("<Name>idBasedOn</Name><Value>Domain:Money</Value>", xml);
 	}
 
